@@ -218,6 +218,7 @@ public class MainMenu : MonoBehaviour
 		
 		BackButton.MoveToPostion (0, false);
 		PlayButton.SetActive (false);
+		currentView = View.STORE;
 		LeanTween.rotateZ(StoreScreen, 0f, 0.5f).setEase(LeanTweenType.easeOutBack);
 		// Analytics
 		SingeltonBase<GAManager>.Instance.LogDesignEvent("Store");
@@ -515,6 +516,7 @@ public class MainMenu : MonoBehaviour
 			currentView = View.START;
 			LevelsMain.MoveToPostion(1, false, 0, delegate
 			{
+				backButtonTapdaqAd();
 			});
 			PlayButton.SetActive(true);
 			BackButton.MoveToPostion(1);
@@ -610,6 +612,8 @@ public class MainMenu : MonoBehaviour
 		}
         void RateUsYES()
         {
+            Application.OpenURL("market://details?id=" + Application.identifier);
+            RateUsNO();
         }
 		void RateUsNO()
 		{
