@@ -55,6 +55,7 @@ public class MainMenu : MonoBehaviour
 	public TextMesh levelUpScreenReward;
 	public GameObject WeaponLockingItem;
 	public TextMesh energyTime;
+	string energyFillDefault;
 	public LevelButtonsInitializer levels;
 	//////////  Content
 
@@ -117,6 +118,7 @@ public class MainMenu : MonoBehaviour
 			Constants.isFirstGameLaunch = false;
 		}
 		StartCoroutine(UpdateEnergyBar());
+		energyFillDefault = energyFillText.text;
 
 		fadeOverlay.SetScreenOverlayColor(new Color(0, 0, 0, 0));
 		setDefaultLevels();
@@ -544,6 +546,8 @@ public class MainMenu : MonoBehaviour
 			energyFillText.text= "YOUR ENERGY IS CURRENTLY FULL";
 			energyTime.text = " ";
 		}
+		else
+			energyFillText.text = energyFillDefault;
 		Energy.MoveToPostion(0, false);
 	}
 
@@ -570,6 +574,7 @@ public class MainMenu : MonoBehaviour
 	
 	void OnEnergyRefillCanceled()
 	{
+		isEnergyView = false;
 		Energy.MoveToPostion(1, false);
 		mEnergyBar.updateBar(EnergyManager.EnergyValue);
 	}

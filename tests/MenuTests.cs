@@ -156,6 +156,9 @@ public class MenuTests
 		Run("OnEnergyPressed");
 		Assert.Equal("YOUR ENERGY IS CURRENTLY FULL", menu.energyFillText.text);
 		Assert.False(menu.energyFillButton.activeSelf);
+		EnergyManager.UseEnergy();
+		menu.SendMessage("OnEnergyPressed");
+		Assert.NotEqual("YOUR ENERGY IS CURRENTLY FULL", menu.energyFillText.text);
 
 		SetEnergy(7, 300);
 		string output = Run("OnEnergyPressed\nOnEnergyRefillPressed\nOnEnergyRefillPressed\nonNotificationCanceled\nonNotificationRetryPressed\nwait 1");
@@ -172,7 +175,7 @@ public class MenuTests
 	{
 		FinishTutorials();
 		PreferenceManager.setFirstLaunch();
-		string output = Run("OnPlayButtonPressed\nOnEnergyPressed\nOnBackButtonPressed\nOnBackButtonPressed\nOnBackButtonPressed\nOnPlayButtonPressed");
+		string output = Run("OnPlayButtonPressed\nOnEnergyPressed\nOnBackButtonPressed\nOnEnergyPressed\nOnEnergyRefillCanceled\nOnBackButtonPressed\nOnBackButtonPressed\nOnPlayButtonPressed");
 		Assert.EndsWith("Quit", output.Trim());
 		Assert.Equal(MainMenu.View.START, menu.currentView);
 		Assert.False(IsOnScreen(menu.Energy) || IsOnScreen(menu.LevelsMain));
