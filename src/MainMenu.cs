@@ -160,10 +160,6 @@ public class MainMenu : MonoBehaviour
 			OnPlayButtonPressed();
 
 		}
-		else
-		{
-
-		}
 
 	}
 
@@ -184,17 +180,17 @@ public class MainMenu : MonoBehaviour
 	public void hideTapdaqAd()
 	{
         isInGame( true);
-        FindObjectOfType<TapdaqManager>().GetComponent<TapdaqManager>().HideMainMenuAd();
+        FindObjectOfType<TapdaqManager>().HideMainMenuAd();
 	}
     void isInGame(bool value)
     {
-        FindObjectOfType<TapdaqManager>().GetComponent<TapdaqManager>().mainMenu.inInGame = value;
+        FindObjectOfType<TapdaqManager>().mainMenu.inInGame = value;
     }
 
     void showTapdaqAd()
     {
         isInGame(false);
-        FindObjectOfType<TapdaqManager>().GetComponent<TapdaqManager>().showMainMenu();
+        FindObjectOfType<TapdaqManager>().showMainMenu();
     }
 	void SetTopBarForRestScreens()
 	{
@@ -216,7 +212,7 @@ public class MainMenu : MonoBehaviour
 		int i = PreferenceManager.getItemEquipped();
 		// Scroll position follows the equipped item at 10% per slot; item 1 and item 0 both map to
 		// 0, and item 4 maps to 0.3.
-		StoreScreen.gameObject.GetComponentInChildren<tk2dUIScrollableArea>().SetScrollPercentWithoutEvent(((i-1 == -1)?0:i-1) * 0.1f);
+		StoreScreen.GetComponentInChildren<tk2dUIScrollableArea>().SetScrollPercentWithoutEvent(((i-1 == -1)?0:i-1) * 0.1f);
 		
 		BackButton.MoveToPostion (0, false);
 		PlayButton.SetActive (false);
@@ -535,7 +531,7 @@ public class MainMenu : MonoBehaviour
 		isEnergyView = true;
 		// Rounds up to whole ten-minute steps: 0 to 599 remaining seconds shows 1, 600 shows 2.
 		// The integer division drops any fraction before the +1.
-		int valEnergy = (int) (EnergyManager.RemainingSeconds / 600)+1;
+		int valEnergy = EnergyManager.RemainingSeconds / 600 + 1;
 		energyTime.text = valEnergy.ToString();
 
 		// The refill button only appears below 10, and the full-energy text below checks exactly
