@@ -4,7 +4,7 @@ using UnityEngine;
 public static class EnergyManager
 {
 	public const int EnergyValueMax = 10;
-	const int SecondsPerEnergy = 600;
+	public const int SecondsPerEnergy = 600;
 
 	static long Now
 	{

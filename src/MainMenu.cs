@@ -531,13 +531,12 @@ public class MainMenu : MonoBehaviour
 		isEnergyView = true;
 		// Rounds up to whole ten-minute steps: 0 to 599 remaining seconds shows 1, 600 shows 2.
 		// The integer division drops any fraction before the +1.
-		int valEnergy = EnergyManager.RemainingSeconds / 600 + 1;
+		int valEnergy = EnergyManager.RemainingSeconds / EnergyManager.SecondsPerEnergy + 1;
 		energyTime.text = valEnergy.ToString();
 
-		// The refill button only appears below 10, and the full-energy text below checks exactly
-		// 10, so this screen treats 10 as the cap while the refill path uses EnergyValueMax.
-		energyFillButton.SetActive(EnergyManager.EnergyValue < 10);
-		if(EnergyManager.EnergyValue == 10)
+		// The refill button only appears below the cap, and the full-energy text only at it.
+		energyFillButton.SetActive(EnergyManager.EnergyValue < EnergyManager.EnergyValueMax);
+		if(EnergyManager.EnergyValue == EnergyManager.EnergyValueMax)
 		{
 			energyFillText.text= "YOUR ENERGY IS CURRENTLY FULL";
 			energyTime.text = " ";
