@@ -142,17 +142,17 @@ public class MainMenu : MonoBehaviour
 		reloadCash();
 		Constants.Current_Scene = Constants.Android_Scene.MENU;
 
-		int max_xp_suffix = 1;
+		int filled_xp = 1;
 		int max_xp = 1;
-		int filled_xp = PreferenceManager.getXP_LEVEL(ref max_xp_suffix, ref max_xp);
+		int xp_level = PreferenceManager.getXP_LEVEL(ref filled_xp, ref max_xp);
 		
 		
-		levelNumber.text = filled_xp.ToString();
+		levelNumber.text = xp_level.ToString();
 		
-		// Bar width is the fraction of the current level's XP filled; for example, max_xp_suffix
+		// Bar width is the fraction of the current level's XP filled; for example, filled_xp
 		// 30 of max_xp 120 gives a scale of 0.25. If max_xp came back as zero the scale would be
 		// infinite or NaN.
-		levelBar.localScale = new Vector3((max_xp_suffix*1.0f)/(max_xp*1.0f), 1.0f, 1.0f);
+		levelBar.localScale = new Vector3((float)filled_xp / max_xp, 1.0f, 1.0f);
 		InAppHandler.initialize();
 		reloadCash();
 		if(Constants.OnNextPressed)
