@@ -179,17 +179,17 @@ public class MainMenu : MonoBehaviour
 
 	public void hideTapdaqAd()
 	{
-        isInGame( true);
+        setInGame( true);
         FindObjectOfType<TapdaqManager>().HideMainMenuAd();
 	}
-    void isInGame(bool value)
+    void setInGame(bool value)
     {
         FindObjectOfType<TapdaqManager>().mainMenu.inInGame = value;
     }
 
     void showTapdaqAd()
     {
-        isInGame(false);
+        setInGame(false);
         FindObjectOfType<TapdaqManager>().showMainMenu();
     }
 	void SetTopBarForRestScreens()
